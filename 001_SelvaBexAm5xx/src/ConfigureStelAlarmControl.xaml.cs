@@ -1,0 +1,20 @@
+using System.CodeDom;
+using System.Windows;
+using System.Windows.Controls;
+
+using Ralrara.Data;
+using Ralrara.Logging;
+
+namespace SelvaBex.Am5xx
+{
+    /// <summary>
+    /// Interaction logic for ConfigureStelAlarmControl.xaml
+    /// </summary>
+    public partial class ConfigureStelAlarmControl : UserControl
+    {
+        public ConfigureStelAlarmControl()
+        {
+            InitializeComponent ();
+        }        
+    }
+}

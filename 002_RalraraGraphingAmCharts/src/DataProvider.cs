@@ -1,0 +1,123 @@
+/*
+ * A single chart data point: a timestamp, any number of named y values and an optional annotation,
+ * written to JSON as one flat object such as {"dt":1000,"temp":21.5}. The converter writes dt
+ * unless the point is marked empty, adds each y entry as its own property, and adds annotation
+ * only when it is set. Reading treats dt and annotation specially, skips empty, and parses every
+ * other property as a double y value.
+ */
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Ralrara.Graphing.AmCharts
+{
+    /// <summary>
+    /// Definition of the dataProvider property of the AmCharts DataSet class.
+    /// </summary>
+    [JsonConverterAttribute(typeof(DataProviderSerializer))]
+    public class DataProvider
+    {
+        /// <summary>
+        /// The timestamp, written as dt; DataProviderSortedList uses it as its key.
+        /// </summary>
+        public long x { get; set; }
+
+        /// <summary>
+        /// Gets or sets the y value array property for the dataProvider class of the AmCharts DataSet.
+        /// </summary>
+        public Dictionary<string, double> y { get; set; }
+        public string annotation { get; set; }
+        /// <summary>
+        /// Any non-null value makes the writer emit this string in place of dt.
+        /// </summary>
+        public string empty { get; set; }
+
+        public DataProvider()
+        {
+            y = new Dictionary<string, double>();
+            empty = null;
+            annotation = null;
+        }
+    }
+
+    /// <summary>
+    /// JSON serializer that disables serializing null (and empty) properties (so they're not serialized as "property": null)
+    /// </summary>
+    public class DataProviderSerializer : JsonConverter
+    {
+
+        public override bool CanConvert(Type objectType)
+        {
+            return typeof(DataProvider).IsAssignableFrom(objectType);
+        }
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            var objects = value as DataProvider;
+            writer.WriteStartObject();
+
+            //Serialize the timestamp unless the point is marked empty, so we can reference the new DataProvider without having to call it by index
+            if (objects.empty == null)
+            {
+                writer.WritePropertyName("dt");
+                serializer.Serialize(writer, objects.x);
+            }
+            else
+            {
+                // An empty point has no dt in its JSON, so reading it back leaves x at 0, and the
+                // empty text is not restored.
+                writer.WritePropertyName("empty");
+                serializer.Serialize(writer, objects.empty);
+            }
+
+            //Serialize the y properties and their values
+            foreach (var kvp in objects.y)
+            {
+                // Keys should not be dt, annotation or empty, because ReadJson would read them as
+                // those fields rather than as y values.
+                writer.WritePropertyName(kvp.Key.ToString()); //Write name of property
+                serializer.Serialize(writer, kvp.Value);
+            }
+
+            if (objects.annotation != null)
+            {
+                writer.WritePropertyName("annotation"); //Write name of property
+                serializer.Serialize(writer, objects.annotation);
+            }
+
+            writer.WriteEndObject();
+        }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            var obj = JObject.Load(reader);
+            var jsonProperties = obj.Properties().ToList();
+            var dataProvider = new DataProvider();
+            foreach (var jp in jsonProperties)
+            {
+                if (jp.Name == "dt")
+                {
+                    // Parsed from the token's text, so both a JSON number and a numeric string are
+                    // accepted.
+                    dataProvider.x = Int64.Parse(jp.Value.ToString());
+                    continue;
+                }
+                else if (jp.Name == "annotation")
+                {
+                    dataProvider.annotation = (string)jp.Value;
+                    continue;
+                }
+                else if (jp.Name == "empty")
+                {
+                    continue;
+                }
+                // Every property not handled above becomes a y value and must parse as a number;
+                // otherwise Double.Parse throws.
+                dataProvider.y.Add(jp.Name, Double.Parse(jp.Value.ToString()));
+            }
+            return dataProvider;
+        }
+    }
+}
