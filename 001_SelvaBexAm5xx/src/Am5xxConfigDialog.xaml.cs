@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Ralrara.Data;
-using SelvaBex.Bacnet;
-using Ralrara.Logging;
 
 namespace SelvaBex.Am5xx
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Ralrara.Data;
-using Ralrara.Logging;
 
 namespace SelvaBex.Am5xx
 {

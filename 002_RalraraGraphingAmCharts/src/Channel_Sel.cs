@@ -6,9 +6,9 @@ public enum Channel_Sel
     /// <summary>
     /// Manipulated variabe.
     /// </summary>
-    MC = 0,
+    MainCalFactor = 0,
     /// <summary>
     /// Regulated controlled variable.
     /// </summary>
-    RC = 1
+    SecondaryCalFactor = 1
 }

@@ -50,14 +50,14 @@ namespace Ralrara.Reporting.iTextSharpTest
                 {
                     doc.Add(imageHeader);
                     BaseFont bf = BaseFont.CreateFont();
-                    Paragraph paragraph = new Paragraph(title, new iTextSharp.text.Font(bf, 20, iTextSharp.text.Font.BOLD, iTextSharp.text.Color.BLACK));
+                    Paragraph paragraph = new Paragraph(title, new iTextSharp.text.Font(bf, 20, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black));
                     paragraph.Alignment = Element.ALIGN_CENTER;
 
                     if (!string.IsNullOrEmpty(subtitle))
                     {
                         doc.Add(paragraph);
                         BaseFont bf2 = BaseFont.CreateFont();
-                        Paragraph paragraph2 = new Paragraph(subtitle, new iTextSharp.text.Font(bf2, 15, iTextSharp.text.Font.NORMAL, iTextSharp.text.Color.BLACK));
+                        Paragraph paragraph2 = new Paragraph(subtitle, new iTextSharp.text.Font(bf2, 15, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black));
                         paragraph2.Alignment = Element.ALIGN_CENTER;
                         paragraph2.SpacingBefore = -5;
                         paragraph2.SpacingAfter = 10;
@@ -97,7 +97,7 @@ namespace Ralrara.Reporting.iTextSharpTest
         {
             if (doc.IsOpen())
             {
-                Phrase stelRecord = new Phrase("STEL Record", FontFactory.GetFont("Times-Bold", 12, Color.RED));
+                Phrase stelRecord = new Phrase("STEL Record", FontFactory.GetFont("Times-Bold", 12, BaseColor.Red));
                 Paragraph stelRecordParagraph = new Paragraph();
                 stelRecordParagraph.Add(stelRecord);
 
@@ -124,13 +124,13 @@ namespace Ralrara.Reporting.iTextSharpTest
                 if (tdr.RecordType == TestDataRecordType.STEL)
                 {
                     left.Add(stelRecordParagraph);
-                    left.Add(Chunk.NEWLINE);
+                    left.Add(Chunk.Newline);
                 }
 
                 left.Add(nameParagraph);
-                left.Add(Chunk.NEWLINE);
+                left.Add(Chunk.Newline);
                 left.Add(descriptionParagraph);
-                left.Add(Chunk.NEWLINE);
+                left.Add(Chunk.Newline);
                 left.Add(locationParagraph);
 
                 Phrase instrument = new Phrase("Instrument Name: ", FontFactory.GetFont("Times-Bold"));
@@ -167,13 +167,13 @@ namespace Ralrara.Reporting.iTextSharpTest
 
                 Paragraph right = new Paragraph();
                 right.Add(instrumentParagraph);
-                right.Add(Chunk.NEWLINE);
+                right.Add(Chunk.Newline);
                 right.Add(modelParagraph);
-                right.Add(Chunk.NEWLINE);
+                right.Add(Chunk.Newline);
                 right.Add(serialParagraph);
-                right.Add(Chunk.NEWLINE);
+                right.Add(Chunk.Newline);
                 right.Add(firmwareParagraph);
-                right.Add(Chunk.NEWLINE);
+                right.Add(Chunk.Newline);
                 right.Add(calibrationParagraph);
 
                 PdfPTable table = new PdfPTable(3);
@@ -218,11 +218,11 @@ namespace Ralrara.Reporting.iTextSharpTest
 
                 if (tdr.VisibleMetadata.Count() == 0)
                 {
-                    iTextSharp.text.Font emptyFont = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, Color.LIGHT_GRAY);
+                    iTextSharp.text.Font emptyFont = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, BaseColor.LightGray);
                     PdfPCell emptyCell = new PdfPCell(new Phrase("There is no metadata related to this test", emptyFont));
                     emptyCell.Colspan = 2;
-                    emptyCell.BorderColor = Color.LIGHT_GRAY;
-                    emptyCell.BackgroundColor = Color.WHITE;
+                    emptyCell.BorderColor = BaseColor.LightGray;
+                    emptyCell.BackgroundColor = BaseColor.White;
                     emptyCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     emptyCell.VerticalAlignment = Element.ALIGN_MIDDLE;
                     metadataTable.AddCell(emptyCell);
@@ -374,11 +374,11 @@ namespace Ralrara.Reporting.iTextSharpTest
 
                 if (tdr.ChannelStatistics.Count() == 0)
                 {
-                    iTextSharp.text.Font emptyFont = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, Color.LIGHT_GRAY);
+                    iTextSharp.text.Font emptyFont = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, BaseColor.LightGray);
                     PdfPCell emptyCell = new PdfPCell(new Phrase("There are no statistics associated with this test", emptyFont));
                     emptyCell.Colspan = columns;
-                    emptyCell.BorderColor = Color.LIGHT_GRAY;
-                    emptyCell.BackgroundColor = Color.WHITE;
+                    emptyCell.BorderColor = BaseColor.LightGray;
+                    emptyCell.BackgroundColor = BaseColor.White;
                     emptyCell.HorizontalAlignment = Element.ALIGN_CENTER;
                     table.AddCell(emptyCell);
                 }
@@ -521,10 +521,10 @@ namespace Ralrara.Reporting.iTextSharpTest
 
         private PdfPCell getHeaderCell(string text, int colSpacing)
         {
-            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 12, iTextSharp.text.Font.NORMAL, Color.WHITE);
+            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 12, iTextSharp.text.Font.NORMAL, BaseColor.White);
             PdfPCell cell = new PdfPCell(new Phrase(text, font)) { Colspan = colSpacing };
-            cell.BorderColor = Color.GRAY;
-            cell.BackgroundColor = Color.BLUE;
+            cell.BorderColor = BaseColor.Gray;
+            cell.BackgroundColor = BaseColor.Blue;
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             return cell;
@@ -532,10 +532,10 @@ namespace Ralrara.Reporting.iTextSharpTest
 
         private PdfPCell getSubHeaderCell(string text)
         {
-            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 10, iTextSharp.text.Font.NORMAL, Color.BLACK);
+            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 10, iTextSharp.text.Font.NORMAL, BaseColor.Black);
             PdfPCell cell = new PdfPCell(new Phrase(text, font));
-            cell.BorderColor = Color.GRAY;
-            cell.BackgroundColor = new Color(180, 180, 180);
+            cell.BorderColor = BaseColor.Gray;
+            cell.BackgroundColor = new BaseColor(180, 180, 180);
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             return cell;
@@ -543,8 +543,8 @@ namespace Ralrara.Reporting.iTextSharpTest
 
         private PdfPCell getDataCell(List<string> text, int rowIndex)
         {
-            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, Color.BLACK);
-            iTextSharp.text.Font smallFont = new iTextSharp.text.Font(BaseFont.CreateFont(), 6, iTextSharp.text.Font.NORMAL, Color.BLACK);
+            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, BaseColor.Black);
+            iTextSharp.text.Font smallFont = new iTextSharp.text.Font(BaseFont.CreateFont(), 6, iTextSharp.text.Font.NORMAL, BaseColor.Black);
             PdfPTable innerTable = new PdfPTable(1);
 
             for (int i = 0; i < text.Count; i++)
@@ -565,32 +565,32 @@ namespace Ralrara.Reporting.iTextSharpTest
             }
 
             PdfPCell cell = new PdfPCell(innerTable);
-            cell.BorderColor = Color.GRAY;
+            cell.BorderColor = BaseColor.Gray;
             if (rowIndex % 2 == 0)
             {
-                cell.BackgroundColor = new Color(224, 224, 224);
+                cell.BackgroundColor = new BaseColor(224, 224, 224);
             }
             else
             {
-                cell.BackgroundColor = Color.WHITE;
+                cell.BackgroundColor = BaseColor.White;
             }
             return cell;
         }
 
         private PdfPCell getDataCell(string text, int rowIndex)
         {
-            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, Color.BLACK);
+            iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 8, iTextSharp.text.Font.NORMAL, BaseColor.Black);
             PdfPCell cell = new PdfPCell(new Phrase(text, font));
-            cell.BorderColor = Color.GRAY;
+            cell.BorderColor = BaseColor.Gray;
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             if (rowIndex % 2 == 0)
             {
-                cell.BackgroundColor = new Color(224, 224, 224);
+                cell.BackgroundColor = new BaseColor(224, 224, 224);
             }
             else
             {
-                cell.BackgroundColor = Color.WHITE;
+                cell.BackgroundColor = BaseColor.White;
             }
             return cell;
         }

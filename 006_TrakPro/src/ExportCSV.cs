@@ -123,7 +123,7 @@ namespace TrakPro
             {
                 if (unitsInMicroGrams)
                 {
-                    csvDoc.Append(UnitOfMeasure.Milligram.ToDisplayString()).Append(delimiter);
+                    csvDoc.Append(UnitOfMeasure.MicrogramsPerCubicMeter.ToDisplayString()).Append(delimiter);
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace TrakPro
                 {
                     if (unitsInMicroGrams)
                     {
-                        csvDoc.Append(UnitOfMeasure.Milligram.ToDisplayString()).Append(delimiter);
+                        csvDoc.Append(UnitOfMeasure.MicrogramsPerCubicMeter.ToDisplayString()).Append(delimiter);
                     }
                     else
                     {
@@ -332,7 +332,7 @@ namespace TrakPro
                 {
                     if (unitsInMicroGrams)
                     {
-                        csvDoc.Append(UnitOfMeasure.Milligram.ToDisplayString()).Append(delimiter);
+                        csvDoc.Append(UnitOfMeasure.MicrogramsPerCubicMeter.ToDisplayString()).Append(delimiter);
                     }
                     else
                     {

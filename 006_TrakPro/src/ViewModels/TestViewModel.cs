@@ -8,13 +8,8 @@
 using Ralrara;
 using System.Windows;
 using Microsoft.Win32;
-using Ralrara.Devices;
-using Ralrara.Devices.Trak100;
-using Ralrara.Devices.Trak200;
 using Ralrara.Data;
-using Ralrara.DSP;
 using Ralrara.Graphing.AmCharts;
-using Ralrara.DSP.FFT;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 

@@ -9,8 +9,6 @@
  */
 using System.Windows.Input;
 using TrakPro.Commands;
-using SelvaBex.CustomHardware.IsolatedGloveboxSystem;
-using EventEntity = Ralrara.Data.Entities.EventEntity;
 using Ralrara.Data;
 using System.ComponentModel;
 using System.Windows.Threading;
@@ -19,11 +17,9 @@ using Ralrara.Graphing.AmCharts;
 using Newtonsoft.Json;
 using System.Windows.Controls;
 using Newtonsoft.Json.Linq;
-using SelvaBex.BaseClass;
 using System.Linq.Expressions;
 using Microsoft.Win32;
 using System.IO.Compression;
-using Ralrara.Wpf.ExtensionMethods;
 
 namespace TrakPro.ViewModels
 {

@@ -1,0 +1,8 @@
+namespace Ralrara.Data
+{
+    public enum TestDataRecordType
+    {
+        Test,
+        STEL
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ralrara.Data
+{
+    public enum TypeOfMeasure
+    {
+        NA,
+        TwaMeasure
+    }
+}
