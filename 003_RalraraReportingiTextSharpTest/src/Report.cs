@@ -11,10 +11,12 @@ namespace Ralrara.Reporting.iTextSharpTest
     public class Report
     {
         Document doc;
+        // The port leaves the file open when the document closes, so the report closes it.
+        FileStream fs;
 
         public Report()
         {
-            var fs = new FileStream(Path.GetTempPath() + "report.pdf", FileMode.Create, FileAccess.Write, FileShare.None);
+            fs = new FileStream(Path.GetTempPath() + "report.pdf", FileMode.Create, FileAccess.Write, FileShare.None);
             doc = new Document(PageSize.A4, 25, 25, 30, 30);
             var writer = PdfWriter.GetInstance(doc, fs);
             doc.Open();
@@ -22,7 +24,7 @@ namespace Ralrara.Reporting.iTextSharpTest
 
         public Report(string fileName)
         {
-            var fs = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
+            fs = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
             doc = new Document(PageSize.A4, 25, 25, 30, 30);
             var writer = PdfWriter.GetInstance(doc, fs);
             doc.Open();
@@ -32,18 +34,20 @@ namespace Ralrara.Reporting.iTextSharpTest
         {
             doc.Add(new Paragraph("Empty document"));
             doc.Close();
+            fs.Dispose();
         }
 
         public void WritePdf()
         {
             doc.Close();
+            fs.Dispose();
         }
 
         public void AddReportHeader(string title, string subtitle)
         {
             if (doc.IsOpen())
             {
-                Image imageHeader = Image.GetInstance(String.Format("{0}Images\\TELDEVIA-Logo.jpg", AppDomain.CurrentDomain.BaseDirectory));
+                Image imageHeader = Image.GetInstance(String.Format("{0}Images/TELDEVIA-Logo.jpg", AppDomain.CurrentDomain.BaseDirectory));
                 imageHeader.ScalePercent(50f);
 
                 if (!string.IsNullOrEmpty(title))
@@ -355,7 +359,7 @@ namespace Ralrara.Reporting.iTextSharpTest
 
                         List<string> calFactor = new List<string>();
                         calFactor.Add(stat.GetSecondaryCalFactor().ToString("P2"));
-                        calFactor.Add(stat.GetCalFactorName());
+                        calFactor.Add(stat.GetSecondaryCalFactorName());
                         calFactor.Add(stat.GetCalFactorDate().ToString("MM/dd/yyyy"));
                         table.AddCell(getDataCell(calFactor, rowIndex));
 
@@ -482,7 +486,7 @@ namespace Ralrara.Reporting.iTextSharpTest
                         {
                             alarms += "Response STEL, ";
                         }
-                        if (value.GetThresholdAlarm())
+                        if (value.GetSecondaryThresholdAlarm())
                         {
                             alarms += "Response Threshold, ";
                         }

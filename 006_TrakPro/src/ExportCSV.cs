@@ -295,7 +295,7 @@ namespace TrakPro
 
                 if (Channel_Sel.SecondaryCalFactor == channel_sel && record.SecondaryCalFactorActive)
                 {
-                    csvDoc.Append(cs.GetCalFactorName()).Append(delimiter);
+                    csvDoc.Append(cs.GetSecondaryCalFactorName()).Append(delimiter);
                 }
             }
             csvDoc.Remove(csvDoc.Length - 1, 1).AppendLine().AppendLine();

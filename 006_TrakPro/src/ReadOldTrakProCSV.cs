@@ -25,7 +25,7 @@ namespace TrakPro{
                 while ((my_string = sr.ReadLine()) != null)
                 {
                     TestDataRecord TestDataRecord = new TestDataRecord();
-                    TestDataRecord.ModelNumber = ((string)(my_string.Split(new char[] { ',' }).GetValue(1)));
+                    TestDataRecord.InstrumentName = ((string)(my_string.Split(new char[] { ',' }).GetValue(1)));
                     TestDataRecord.ModelNumber = ((string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1));
                     TestDataRecord.SerialNumber = ((string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1));
                     my_string = sr.ReadLine();

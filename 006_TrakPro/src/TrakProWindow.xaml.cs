@@ -17,6 +17,8 @@ namespace TrakPro
 
             this.DataContext = viewModel;
             Closing += viewModel.OnWindowClosing;
+            // Cancel in the graph options closes the options panel.
+            viewModel.GraphOptions.CloseAction = () => GraphOptionsToggle.IsChecked = false;
         }
 
         private void GraphFullscreen_Click(object sender, RoutedEventArgs e)

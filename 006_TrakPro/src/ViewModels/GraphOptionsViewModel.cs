@@ -363,6 +363,8 @@ namespace TrakPro.ViewModels
                 {
                     axisVar.IsManualScaling = true;
                     axisVar.IsAutomaticScaling = false;
+                    axisVar.HighScaleValue = axis.maximum.GetValueOrDefault();
+                    axisVar.LowScaleValue = axis.minimum.GetValueOrDefault();
                 }
                 tempAxisTypes.Add(axisVar);
             }
@@ -488,15 +490,15 @@ namespace TrakPro.ViewModels
                 SubtitleFont = 12;
             }
 
-            // Any grid alpha above zero reads as on. With no value axes, XAxisGridLines keeps its
+            // Any grid alpha above zero reads as on. With no value axes, YAxisGridLines keeps its
             // previous value.
             if (Graph.panels[0].valueAxes.Count > 0)
             {
-                XAxisGridLines = Graph.panels[0].valueAxes[0].gridAlpha > 0;
+                YAxisGridLines = Graph.panels[0].valueAxes[0].gridAlpha > 0;
             }
-            // YAxisGridLines comes from the category axis, which is read without a null test, so
+            // XAxisGridLines comes from the category axis, which is read without a null test, so
             // the panel must have one.
-            YAxisGridLines = Graph.panels[0].categoryAxis.gridAlpha > 0;
+            XAxisGridLines = Graph.panels[0].categoryAxis.gridAlpha > 0;
 
         }
 
@@ -539,6 +541,8 @@ namespace TrakPro.ViewModels
                 {
                     axisVar.IsManualScaling = true;
                     axisVar.IsAutomaticScaling = false;
+                    axisVar.HighScaleValue = axis.maximum.GetValueOrDefault();
+                    axisVar.LowScaleValue = axis.minimum.GetValueOrDefault();
                 }
                 tempAxisTypes.Add(axisVar);
             }
@@ -645,10 +649,10 @@ namespace TrakPro.ViewModels
 
             if (Graph.valueAxes.Count > 0)
             {
-                XAxisGridLines = Graph.valueAxes[0].gridAlpha > 0;
+                YAxisGridLines = Graph.valueAxes[0].gridAlpha > 0;
             }
 
-            YAxisGridLines = Graph.categoryAxis.gridAlpha > 0;
+            XAxisGridLines = Graph.categoryAxis.gridAlpha > 0;
         }
 
 

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using iTextSharp.text.pdf;
+using Ralrara.Data;
+using Ralrara.Reporting.iTextSharpTest;
+using Xunit;
+
+namespace TrakPro.Tests
+{
+    public class ReportTests
+    {
+        /// <summary>
+        /// The text shown on every page: the strings of the pages' text operators, and whether an
+        /// image is drawn.
+        /// </summary>
+        static List<string> PageTexts(string path, out bool drawsImage)
+        {
+            PdfReader reader = new PdfReader(path);
+            StringBuilder content = new StringBuilder();
+            for (int page = 1; page <= reader.NumberOfPages; page++)
+            {
+                content.Append(Encoding.Latin1.GetString(reader.GetPageContent(page)));
+            }
+            reader.Close();
+            drawsImage = Regex.IsMatch(content.ToString(), @"/img\d+ Do", RegexOptions.IgnoreCase);
+            List<string> texts = new List<string>();
+            foreach (Match m in Regex.Matches(content.ToString(), @"\(((?:\\.|[^\\)])*)\)Tj"))
+            {
+                texts.Add(Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
+            }
+            return texts;
+        }
+
+        static string TempPdf()
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+        }
+
+        [Fact]
+        public void Report_shows_the_header_test_header_statistics_and_raw_data()
+        {
+            TestDataRecord record = DataTests.Record(TimeSpan.FromHours(1), 1, 2, 3);
+            record.Name = "Morning";
+            record.DataPoints[1].ChannelValues[0].SetSecondaryThresholdAlarm(true);
+            record.DataPoints[2].ChannelValues[0].SetThresholdAlarm(true);
+            record.DataPoints[2].ChannelValues[0].SetStelAlarm(true);
+            string path = TempPdf();
+
+            Report report = new Report(path);
+            report.AddReportHeader("Site survey", "Hall B");
+            report.AddTestHeader(record);
+            report.AddTestStatistics(record, false);
+            report.addPageBreak();
+            report.AddTestRawData(record, false);
+            report.WritePdf();
+
+            bool drawsImage;
+            List<string> texts = PageTexts(path, out drawsImage);
+            Assert.True(drawsImage);
+            Assert.Equal(new[] { "Site survey", " ", "Hall B" }, texts.GetRange(0, 3));
+            Assert.DoesNotContain("STEL Record", texts);
+            Assert.Contains("Morning", texts);
+            Assert.Contains("00:01:00:00", texts);
+            Assert.Contains("MC (mg/m^3)", texts);
+            Assert.Contains("0.25", texts);
+            Assert.Contains("1.5", texts);
+            int rows = texts.IndexOf("Alarms");
+            Assert.Equal(new[] { "None", "Response Threshold", "STEL, Threshold" },
+                new[] { texts[rows + 4], texts[rows + 8], texts[rows + 12] });
+        }
+
+        [Fact]
+        public void A_stel_record_is_marked_and_a_short_test_in_micrograms_has_no_twa()
+        {
+            TestDataRecord record = DataTests.Record(TimeSpan.FromMinutes(10), 1, 2, 3);
+            record.RecordType = TestDataRecordType.STEL;
+            record.SecondaryCalFactorActive = true;
+            ChannelStatistics stats = record.ChannelStatistics[0];
+            stats.SecondaryAverage = 0.5;
+            stats.SecondaryMinimum = 0.25;
+            stats.SecondaryMaximum = 0.75;
+            stats.SetSecondaryCalFactorName("Response cal");
+            string path = TempPdf();
+
+            Report report = new Report(path);
+            report.AddTestHeader(record);
+            report.AddTestStatistics(record, true);
+            report.WritePdf();
+
+            bool drawsImage;
+            List<string> texts = PageTexts(path, out drawsImage);
+            Assert.False(drawsImage);
+            Assert.Equal("STEL Record", texts[0]);
+            Assert.Contains("MC (µg/m³)", texts);
+            Assert.Contains("RC (µg/m³)", texts);
+            Assert.Contains("2000", texts);
+            Assert.Contains("500", texts);
+            Assert.Contains("Response cal", texts);
+            Assert.Equal(2, texts.FindAll(t => t == "N/A").Count);
+        }
+
+        [Fact]
+        public void Nothing_is_added_once_the_report_is_written_and_a_cancelled_one_is_empty()
+        {
+            string path = TempPdf();
+            Report report = new Report(path);
+            report.AddReportHeader("First", null);
+            report.WritePdf();
+            report.AddReportHeader("Late", null);
+            report.addPageBreak();
+            report.AddTestHeader(new TestDataRecord());
+            bool drawsImage;
+            List<string> texts = PageTexts(path, out drawsImage);
+            Assert.Contains("First", texts);
+            Assert.DoesNotContain("Late", texts);
+
+            string cancelled = TempPdf();
+            new Report(cancelled).CancelReport();
+            Assert.Equal(new[] { "Empty document" }, PageTexts(cancelled, out drawsImage));
+        }
+    }
+}
