@@ -285,6 +285,11 @@ namespace Ralrara.Graphing.AmCharts
                 this.GraphLanguage
             };
 
+            // Like createNewGraph, nothing is sent before the page has loaded.
+            if (isLoaded)
+            {
+                graph.InvokeScript("setLanguage", param);
+            }
         }
 
         public void setCursorToLastPoint(bool lastPoint)
