@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
 using SelvaBex;
 using StandInDevice;
@@ -20,10 +19,11 @@ namespace TrakPro.Tests
             Directory.CreateDirectory(folder);
             first = Path.Combine(folder, "ttyA");
             second = Path.Combine(folder, "ttyB");
-            Process socat = Process.Start(new ProcessStartInfo("socat", string.Format("pty,raw,echo=0,link={0} pty,raw,echo=0,link={1}", first, second)) { UseShellExecute = false });
-            for (int i = 0; i < 100 && !(File.Exists(first) && File.Exists(second)); i++)
+            Process socat = Process.Start(new ProcessStartInfo("socat", string.Format("-d -d pty,raw,echo=0,link={0} pty,raw,echo=0,link={1}", first, second)) { UseShellExecute = false, RedirectStandardError = true });
+            // The ports are ready once socat has set both up and starts passing data.
+            string line;
+            while ((line = socat.StandardError.ReadLine()) != null && !line.Contains("starting data transfer loop"))
             {
-                Thread.Sleep(50);
             }
             return socat;
         }
@@ -33,12 +33,13 @@ namespace TrakPro.Tests
         {
             string driverPort, instrumentPort;
             using (Process socat = PortPair(out driverPort, out instrumentPort))
+            using (Process instrument = Process.Start(new ProcessStartInfo("dotnet", string.Format("\"{0}\" {1} AM520 SN-1234", Path.Combine(AppContext.BaseDirectory, "StandInDevice.dll"), instrumentPort)) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
-                StandInInstrument instrument = new StandInInstrument(instrumentPort, "AM520", "SN-1234");
-                Assert.True(instrument.OpenConnection());
                 StandInDevice.StandInDevice device = new StandInDevice.StandInDevice();
                 try
                 {
+                    // The stand-in program answers once it says so.
+                    Assert.Contains("answers on", instrument.StandardOutput.ReadLine());
                     Assert.True(device.DeviceIsRecognized(driverPort));
                     Assert.Equal("AM520", device.DisplayName);
                     Assert.Equal("SN-1234", device.DisplaySerialNumber);
@@ -48,7 +49,7 @@ namespace TrakPro.Tests
                 }
                 finally
                 {
-                    instrument.CloseConnection();
+                    instrument.Kill();
                     socat.Kill();
                 }
             }
