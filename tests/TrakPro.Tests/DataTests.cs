@@ -23,6 +23,24 @@ namespace TrakPro.Tests
             return record;
         }
 
+        /// <summary>
+        /// Turns on the record's secondary (response) cal factor with its statistics and values.
+        /// </summary>
+        internal static void AddResponse(TestDataRecord record)
+        {
+            record.SecondaryCalFactorActive = true;
+            ChannelStatistics stats = record.ChannelStatistics[0];
+            stats.SecondaryAverage = 0.8;
+            stats.SecondaryMinimum = 0.25;
+            stats.SecondaryMaximum = 0.75;
+            stats.SetSecondaryCalFactor(0.1);
+            stats.SetSecondaryCalFactorName("Response cal");
+            foreach (TimeStampedNumericValue point in record.DataPoints)
+            {
+                point.ChannelValues[0].SecondaryValue = point.ChannelValues[0].Value / 4;
+            }
+        }
+
         [Fact]
         public void Twa_weighs_the_average_over_eight_hours_and_is_minus_one_under_fifteen_minutes()
         {

@@ -78,17 +78,7 @@ namespace TrakPro.Tests
             TestDataRecord record = Record(TimeSpan.FromHours(1));
             Assert.Single(Export(record, false), l => l.StartsWith("Statistics Channel:"));
 
-            record.SecondaryCalFactorActive = true;
-            ChannelStatistics stats = record.ChannelStatistics[0];
-            stats.SecondaryAverage = 0.8;
-            stats.SecondaryMinimum = 0.25;
-            stats.SecondaryMaximum = 0.75;
-            stats.SetSecondaryCalFactor(0.1);
-            stats.SetSecondaryCalFactorName("Response cal");
-            foreach (TimeStampedNumericValue point in record.DataPoints)
-            {
-                point.ChannelValues[0].SecondaryValue = point.ChannelValues[0].Value / 4;
-            }
+            DataTests.AddResponse(record);
             string[] lines = Export(record, false);
 
             Assert.Contains("Statistics Channel: ,RC", lines);

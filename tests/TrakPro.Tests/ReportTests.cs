@@ -77,12 +77,7 @@ namespace TrakPro.Tests
         {
             TestDataRecord record = DataTests.Record(TimeSpan.FromMinutes(10), 1, 2, 3);
             record.RecordType = TestDataRecordType.STEL;
-            record.SecondaryCalFactorActive = true;
-            ChannelStatistics stats = record.ChannelStatistics[0];
-            stats.SecondaryAverage = 0.5;
-            stats.SecondaryMinimum = 0.25;
-            stats.SecondaryMaximum = 0.75;
-            stats.SetSecondaryCalFactorName("Response cal");
+            DataTests.AddResponse(record);
             string path = TempPdf();
 
             Report report = new Report(path);
@@ -97,7 +92,7 @@ namespace TrakPro.Tests
             Assert.Contains("MC (µg/m³)", texts);
             Assert.Contains("RC (µg/m³)", texts);
             Assert.Contains("2000", texts);
-            Assert.Contains("500", texts);
+            Assert.Contains("800", texts);
             Assert.Contains("Response cal", texts);
             Assert.Equal(2, texts.FindAll(t => t == "N/A").Count);
         }
