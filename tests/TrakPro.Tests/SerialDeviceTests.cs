@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using SelvaBex;
 using StandInDevice;
@@ -66,6 +68,98 @@ namespace TrakPro.Tests
                 Assert.False(device.Connected);
                 Assert.Null(device.DisplayName);
                 socat.Kill();
+            }
+        }
+
+        /// <summary>
+        /// A driver whose instrument answers "BUSY" while it is busy.
+        /// </summary>
+        class Driver : SerialDevice
+        {
+            public Driver(string portName)
+            {
+                this.portName = portName;
+            }
+
+            public bool Ask(string command, int lines, out string[] response, CancellationToken cancellation, IProgress<int> progress)
+            {
+                return ExecuteCommand(command, out response, cancellation, progress, lines);
+            }
+
+            protected override bool instrumentSentBusyResponse(string responseString)
+            {
+                return responseString == "BUSY";
+            }
+        }
+
+        /// <summary>
+        /// The far end of the cable: waits for one command line, then sends the reply.
+        /// </summary>
+        static Task Answer(string port, string reply)
+        {
+            return Task.Run(() =>
+            {
+                using (FileStream far = new FileStream(port, FileMode.Open, FileAccess.ReadWrite))
+                {
+                    while (far.ReadByte() != '\r')
+                    {
+                    }
+                    byte[] bytes = System.Text.Encoding.ASCII.GetBytes(reply);
+                    far.Write(bytes, 0, bytes.Length);
+                    far.Flush();
+                }
+            });
+        }
+
+        [Fact]
+        public void A_command_reads_every_response_line_with_progress_and_refuses_busy_cancelled_or_unconnected()
+        {
+            string driverPort, farPort;
+            using (Process socat = PortPair(out driverPort, out farPort))
+            {
+                Driver driver = new Driver(driverPort);
+                string[] response;
+                Assert.Throws<DeviceNotConnectedException>(() => driver.Ask("LOG?", 1, out response, CancellationToken.None, null));
+                Assert.True(driver.OpenConnection());
+
+                List<int> reported = new List<int>();
+                Task far = Answer(farPort, "1.5\r2.5\r3.5\r");
+                Assert.True(driver.Ask("LOG?", 3, out response, CancellationToken.None, new ProgressRecorder(reported)));
+                far.Wait();
+                Assert.Equal(new[] { "1.5", "2.5", "3.5" }, response);
+                Assert.Equal(new[] { 33, 66, 100 }, reported);
+
+                far = Answer(farPort, "1.5\r");
+                Assert.False(driver.Ask("LOG?", 2, out response, CancellationToken.None, null));
+                far.Wait();
+
+                far = Answer(farPort, "BUSY\r");
+                Assert.Throws<DeviceBusyException>(() => driver.Ask("LOG?", 1, out response, CancellationToken.None, null));
+                far.Wait();
+
+                far = Answer(farPort, "");
+                Assert.Throws<DeviceOperationCancelledException>(() => driver.Ask("LOG?", 1, out response, new CancellationToken(true), null));
+                far.Wait();
+                driver.CloseConnection();
+                socat.Kill();
+            }
+        }
+
+        /// <summary>
+        /// Records progress as it is reported, on the reporting thread.
+        /// </summary>
+        class ProgressRecorder : IProgress<int>
+        {
+            private readonly List<int> reported;
+
+            public ProgressRecorder(List<int> reported)
+            {
+                this.reported = reported;
+            }
+
+            public void Report(int value)
+            {
+                reported.Add(value);
             }
         }
 
