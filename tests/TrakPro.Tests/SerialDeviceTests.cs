@@ -93,11 +93,12 @@ namespace TrakPro.Tests
         }
 
         /// <summary>
-        /// The far end of the cable: waits for one command line, then sends the reply.
+        /// The far end of the cable: waits for one command line, then sends the reply. It runs on a
+        /// thread of its own, since the thread pool may start a task later than the read time-out.
         /// </summary>
         static Task Answer(string port, string reply)
         {
-            return Task.Run(() =>
+            return Task.Factory.StartNew(() =>
             {
                 using (FileStream far = new FileStream(port, FileMode.Open, FileAccess.ReadWrite))
                 {
@@ -108,7 +109,7 @@ namespace TrakPro.Tests
                     far.Write(bytes, 0, bytes.Length);
                     far.Flush();
                 }
-            });
+            }, TaskCreationOptions.LongRunning);
         }
 
         [Fact]
