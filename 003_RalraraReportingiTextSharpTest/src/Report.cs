@@ -257,6 +257,11 @@ namespace Ralrara.Reporting.iTextSharpTest
                 tdr.CalculateTWA();
             }
 
+            if (tdr.ChannelStatistics.Count > 0 && !tdr.ChannelStatistics[0].SecondaryTWA.HasValue)
+            {
+                tdr.CalculateSecondaryTWA();
+            }
+
             if (tdr.ChannelStatistics.Count > 0 && tdr.ChannelStatistics[0].MinimumDate == DateTime.MinValue)
             {
                 tdr.CalculateMinimumMaximumDate();
@@ -292,22 +297,22 @@ namespace Ralrara.Reporting.iTextSharpTest
                         }
 
                         table.AddCell(getDataCell(channelName, rowIndex));
-                        table.AddCell(getDataCell((stat.Average.RoundToSignificantDigits(3) * multiplier).ToString(), rowIndex));
+                        table.AddCell(getDataCell((stat.Average.RoundToSignificantDigits(3) * multiplier).ToString("G15"), rowIndex));
 
                         List<string> minimum = new List<string>();
-                        minimum.Add((stat.Minimum.RoundToSignificantDigits(3) * multiplier).ToString());
+                        minimum.Add((stat.Minimum.RoundToSignificantDigits(3) * multiplier).ToString("G15"));
                         minimum.Add(stat.MinimumDate.ToString("MM/dd/yyyy"));
-                        minimum.Add(stat.MinimumDate.ToString("hh:mm:ss"));
+                        minimum.Add(stat.MinimumDate.ToString("HH:mm:ss"));
                         table.AddCell(getDataCell(minimum, rowIndex));
 
                         List<string> maximum = new List<string>();
-                        maximum.Add((stat.Maximum.RoundToSignificantDigits(3) * multiplier).ToString());
+                        maximum.Add((stat.Maximum.RoundToSignificantDigits(3) * multiplier).ToString("G15"));
                         maximum.Add(stat.MaximumDate.ToString("MM/dd/yyyy"));
-                        maximum.Add(stat.MaximumDate.ToString("hh:mm:ss"));
+                        maximum.Add(stat.MaximumDate.ToString("HH:mm:ss"));
                         table.AddCell(getDataCell(maximum, rowIndex));
 
                         List<string> calFactor = new List<string>();
-                        calFactor.Add(stat.GetCalFactor().ToString());
+                        calFactor.Add(stat.GetCalFactor().ToString("G15"));
                         calFactor.Add(stat.GetCalFactorName());
                         calFactor.Add(stat.GetCalFactorDate().ToString("MM/dd/yyyy"));
                         table.AddCell(getDataCell(calFactor, rowIndex));
@@ -318,7 +323,7 @@ namespace Ralrara.Reporting.iTextSharpTest
                         }
                         else
                         {
-                            table.AddCell(getDataCell((stat.TWA.RoundToSignificantDigits(3) * multiplier).ToString(), rowIndex));
+                            table.AddCell(getDataCell((stat.TWA.RoundToSignificantDigits(3) * multiplier).Value.ToString("G15"), rowIndex));
                         }
 
                         rowIndex++;
@@ -343,18 +348,18 @@ namespace Ralrara.Reporting.iTextSharpTest
                         }
 
                         table.AddCell(getDataCell(channelName, rowIndex));
-                        table.AddCell(getDataCell((stat.SecondaryAverage.RoundToSignificantDigits(3) * multiplier).ToString(), rowIndex));
+                        table.AddCell(getDataCell((stat.SecondaryAverage.RoundToSignificantDigits(3) * multiplier)?.ToString("G15"), rowIndex));
 
                         List<string> minimum = new List<string>();
-                        minimum.Add((stat.SecondaryMinimum.RoundToSignificantDigits(3) * multiplier).ToString());
+                        minimum.Add((stat.SecondaryMinimum.RoundToSignificantDigits(3) * multiplier)?.ToString("G15"));
                         minimum.Add(stat.MinimumDate.ToString("MM/dd/yyyy"));
-                        minimum.Add(stat.MinimumDate.ToString("hh:mm:ss"));
+                        minimum.Add(stat.MinimumDate.ToString("HH:mm:ss"));
                         table.AddCell(getDataCell(minimum, rowIndex));
 
                         List<string> maximum = new List<string>();
-                        maximum.Add((stat.SecondaryMaximum.RoundToSignificantDigits(3) * multiplier).ToString());
+                        maximum.Add((stat.SecondaryMaximum.RoundToSignificantDigits(3) * multiplier)?.ToString("G15"));
                         maximum.Add(stat.MaximumDate.ToString("MM/dd/yyyy"));
-                        maximum.Add(stat.MaximumDate.ToString("hh:mm:ss"));
+                        maximum.Add(stat.MaximumDate.ToString("HH:mm:ss"));
                         table.AddCell(getDataCell(maximum, rowIndex));
 
                         List<string> calFactor = new List<string>();
@@ -369,7 +374,7 @@ namespace Ralrara.Reporting.iTextSharpTest
                         }
                         else
                         {
-                            table.AddCell(getDataCell((stat.SecondaryTWA.RoundToSignificantDigits(3) * multiplier).ToString(), rowIndex));
+                            table.AddCell(getDataCell((stat.SecondaryTWA.RoundToSignificantDigits(3) * multiplier).Value.ToString("G15"), rowIndex));
                         }
 
                         rowIndex++;
@@ -403,7 +408,7 @@ namespace Ralrara.Reporting.iTextSharpTest
                 int columns = tdr.DataPoints[0].ChannelValues.Count + 3;
                 if (tdr.MainCalFactorActive && tdr.SecondaryCalFactorActive)
                 {
-                    columns++;
+                    columns += tdr.DataPoints[0].ChannelValues.Count;
                 }
 
                 PdfPTable table = new PdfPTable(columns);
@@ -450,7 +455,7 @@ namespace Ralrara.Reporting.iTextSharpTest
                         {
                             if (unitsInMicroGrams)
                             {
-                                table.AddCell(getDataCell((value.Value.RoundToSignificantDigits(3) * 1000d).ToString(), rowIndex));
+                                table.AddCell(getDataCell((value.Value.RoundToSignificantDigits(3) * 1000d).ToString("G15"), rowIndex));
                             }
                             else
                             {
@@ -462,7 +467,7 @@ namespace Ralrara.Reporting.iTextSharpTest
                         {
                             if (unitsInMicroGrams)
                             {
-                                table.AddCell(getDataCell((value.SecondaryValue.RoundToSignificantDigits(3) * 1000).ToString(), rowIndex));
+                                table.AddCell(getDataCell((value.SecondaryValue.RoundToSignificantDigits(3) * 1000)?.ToString("G15"), rowIndex));
                             }
                             else
                             {

@@ -62,7 +62,7 @@ namespace TrakPro
             csvDoc.Append("Serial Number:").Append(delimiter).Append(record.SerialNumber).AppendLine();
             csvDoc.Append("Test Name:").Append(delimiter).Append(record.Name).AppendLine();
             csvDoc.Append("Start Date:").Append(delimiter).Append(record.TestStartTime.ToString("MM/dd/yyyy")).AppendLine();
-            csvDoc.Append("Start Time:").Append(delimiter).Append(record.TestStartTime.ToString("hh:mm:ss")).AppendLine();
+            csvDoc.Append("Start Time:").Append(delimiter).Append(record.TestStartTime.ToString("HH:mm:ss")).AppendLine();
             csvDoc.Append("Duration (dd:hh:mm:ss):").Append(delimiter).Append(record.Duration).AppendLine();
             csvDoc.Append("Log Interval (mm:ss):").Append(delimiter).Append(sampleMinute + ":" + sampleSecond).AppendLine();
             csvDoc.Append("Number of points:").Append(delimiter).Append(record.NumberOfDataPoints).AppendLine();
@@ -182,7 +182,7 @@ namespace TrakPro
             csvDoc.Append(delimiter).Append("Time of Minimum:").Append(delimiter);
             foreach (ChannelStatistics cs in record.ChannelStatistics)
             {
-                csvDoc.Append(cs.MinimumDate.ToString("hh:mm:ss")).Append(delimiter);
+                csvDoc.Append(cs.MinimumDate.ToString("HH:mm:ss")).Append(delimiter);
             }
             csvDoc.Remove(csvDoc.Length - 1, 1).AppendLine();
 
@@ -213,7 +213,7 @@ namespace TrakPro
             csvDoc.Append(delimiter).Append("Time of Maximum:").Append(delimiter);
             foreach (ChannelStatistics cs in record.ChannelStatistics)
             {
-                csvDoc.Append(cs.MaximumDate.ToString("hh:mm:ss")).Append(delimiter);
+                csvDoc.Append(cs.MaximumDate.ToString("HH:mm:ss")).Append(delimiter);
             }
             csvDoc.Remove(csvDoc.Length - 1, 1).AppendLine();
 
@@ -261,17 +261,18 @@ namespace TrakPro
             }
             csvDoc.Remove(csvDoc.Length - 1, 1).AppendLine();
 
+            string format = ci.NumberFormat.NumberDecimalSeparator[0] == delimiter ? "\"{0}\"" : "{0}";
             csvDoc.Append(delimiter).Append("Cal factor:").Append(delimiter);
             foreach (ChannelStatistics cs in record.ChannelStatistics)
             {
                 if (channel_sel == Channel_Sel.MainCalFactor && record.MainCalFactorActive)
                 {
-                    csvDoc.Append(cs.GetCalFactor().ToString("F", ci));
+                    csvDoc.AppendFormat(format, cs.GetCalFactor().ToString("F", ci));
                 }
 
                 if (Channel_Sel.SecondaryCalFactor == channel_sel && record.SecondaryCalFactorActive)
                 {
-                    csvDoc.Append(cs.GetSecondaryCalFactor().ToString("P2", ci));
+                    csvDoc.AppendFormat(format, cs.GetSecondaryCalFactor().ToString("P2", ci));
                 }
 
                 csvDoc.Append(delimiter);

@@ -9,7 +9,7 @@ namespace TrakPro.Tests
 {
     public class DataTests
     {
-        static readonly DateTime Start = new DateTime(2024, 3, 5, 8, 0, 0);
+        static readonly DateTime Start = new DateTime(2024, 3, 5, 14, 0, 0);
 
         internal static TestDataRecord Record(TimeSpan length, params double[] values)
         {
@@ -29,15 +29,20 @@ namespace TrakPro.Tests
         internal static void AddResponse(TestDataRecord record)
         {
             record.SecondaryCalFactorActive = true;
-            ChannelStatistics stats = record.ChannelStatistics[0];
-            stats.SecondaryAverage = 0.8;
-            stats.SecondaryMinimum = 0.25;
-            stats.SecondaryMaximum = 0.75;
-            stats.SetSecondaryCalFactor(0.1);
-            stats.SetSecondaryCalFactorName("Response cal");
+            foreach (ChannelStatistics stats in record.ChannelStatistics)
+            {
+                stats.SecondaryAverage = 0.8;
+                stats.SecondaryMinimum = 0.25;
+                stats.SecondaryMaximum = 0.75;
+                stats.SetSecondaryCalFactor(0.1);
+                stats.SetSecondaryCalFactorName("Response cal");
+            }
             foreach (TimeStampedNumericValue point in record.DataPoints)
             {
-                point.ChannelValues[0].SecondaryValue = point.ChannelValues[0].Value / 4;
+                foreach (NumericValue value in point.ChannelValues)
+                {
+                    value.SecondaryValue = value.Value / 4;
+                }
             }
         }
 

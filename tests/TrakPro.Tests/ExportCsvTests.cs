@@ -37,14 +37,14 @@ namespace TrakPro.Tests
             Assert.Equal(new[]
             {
                 "Instrument Name:,Lab monitor", "Model Number:,AM520", "Serial Number:,12345", "Test Name:,Test 1",
-                "Start Date:,03/05/2024", "Start Time:,08:00:00", "Duration (dd:hh:mm:ss):,00:01:00:00",
+                "Start Date:,03/05/2024", "Start Time:,14:00:00", "Duration (dd:hh:mm:ss):,00:01:00:00",
                 "Log Interval (mm:ss):,01:00", "Number of points:,3", "Description:,Shift", "",
                 "Statistics Channel: ,MC", ",Units:,mg/m^3", ",Average:,2.000", ",Minimum:,1.000",
-                ",Time of Minimum:,08:00:00", ",Date of Minimum:,03/05/2024", ",Maximum:,3.000",
-                ",Time of Maximum:,08:02:00", ",Date of Maximum:,03/05/2024", "", ",TWA:,0.250", "",
+                ",Time of Minimum:,14:00:00", ",Date of Minimum:,03/05/2024", ",Maximum:,3.000",
+                ",Time of Maximum:,14:02:00", ",Date of Maximum:,03/05/2024", "", ",TWA:,0.250", "",
                 "Calibration Sensor: ,Dust", ",Cal factor:,1.50", ",Cal date:,03/05/2024", ",Cal name:,Dust cal", "",
                 "Date,Time,MC", "MM/dd/yyyy,HH:mm:ss,mg/m^3",
-                "03/05/2024,08:00:00,1.000", "03/05/2024,08:01:00,2.000", "03/05/2024,08:02:00,3.000"
+                "03/05/2024,14:00:00,1.000", "03/05/2024,14:01:00,2.000", "03/05/2024,14:02:00,3.000"
             }, lines.Skip(2).Take(33));
         }
 
@@ -53,9 +53,12 @@ namespace TrakPro.Tests
         {
             TestDataRecord record = Record(TimeSpan.FromHours(1));
             record.ChannelStatistics[0].Average = 2.346;
+            DataTests.AddResponse(record);
             string[] lines = Export(record, false, new CultureInfo("de-DE"));
             Assert.Contains(",Average:,\"2,350\"", lines);
-            Assert.Contains("03/05/2024,08:01:00,\"2,000\"", lines);
+            Assert.Contains(",Cal factor:,\"1,500\"", lines);
+            Assert.Contains(",Cal factor:,\"10,00 %\"", lines);
+            Assert.Contains("03/05/2024,14:01:00,\"2,000\",\"0,500\"", lines);
 
             lines = Export(record, false, new CultureInfo("de-DE"), ';');
             Assert.Contains(";Average:;2,350", lines);
@@ -69,7 +72,7 @@ namespace TrakPro.Tests
             Assert.Contains(",Average:,2000.000", lines);
             Assert.Contains(",TWA:,250.000", lines);
             Assert.Contains("MM/dd/yyyy,HH:mm:ss,µg/m^3", lines);
-            Assert.Contains("03/05/2024,08:02:00,3000", lines);
+            Assert.Contains("03/05/2024,14:02:00,3000", lines);
         }
 
         [Fact]
@@ -88,7 +91,7 @@ namespace TrakPro.Tests
             Assert.Contains(",Cal name:,Dust cal", lines);
             Assert.Contains(",Cal name:,Response cal", lines);
             Assert.Contains("Date,Time,MC,RC", lines);
-            Assert.Contains("03/05/2024,08:00:00,1.000,0.250", lines);
+            Assert.Contains("03/05/2024,14:00:00,1.000,0.250", lines);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using iTextSharp.text.pdf;
@@ -43,6 +44,9 @@ namespace TrakPro.Tests
         public void Report_shows_the_header_test_header_statistics_and_raw_data()
         {
             TestDataRecord record = DataTests.Record(TimeSpan.FromHours(1), 1, 2, 3);
+            DateTime[] times = record.DataPoints.Select(p => p.Timestamp).ToArray();
+            Assert.True(record.AddChannel(new[] { 0.0136, 0.019, 0.07 }, times, UnitOfMeasure.MilligramsPerCubicMeter, TypeOfMeasure.TwaMeasure, "Fume", 0.019, 0.0136, 0.07, DateTime.MinValue, DateTime.MinValue, 0.8, times[0].Date));
+            DataTests.AddResponse(record);
             record.Name = "Morning";
             record.DataPoints[1].ChannelValues[0].SetSecondaryThresholdAlarm(true);
             record.DataPoints[2].ChannelValues[0].SetThresholdAlarm(true);
@@ -64,18 +68,21 @@ namespace TrakPro.Tests
             Assert.DoesNotContain("STEL Record", texts);
             Assert.Contains("Morning", texts);
             Assert.Contains("00:01:00:00", texts);
-            Assert.Contains("MC (mg/m^3)", texts);
+            int stats = texts.IndexOf("MC (mg/m^3)");
+            Assert.Equal(new[] { "3", "03/05/2024", "14:02:00", "1.5" }, texts.GetRange(stats + 5, 4));
             Assert.Contains("0.25", texts);
-            Assert.Contains("1.5", texts);
+            Assert.Contains("0.0136", texts);
+            Assert.DoesNotContain("N/A", texts);
+            Assert.DoesNotContain(texts, t => Regex.IsMatch(t, @"\.\d{7}"));
             int rows = texts.IndexOf("Alarms");
-            Assert.Equal(new[] { "None", "Response Threshold", "STEL, Threshold" },
-                new[] { texts[rows + 4], texts[rows + 8], texts[rows + 12] });
+            Assert.Equal(new[] { "None", "Response" }, new[] { texts[rows + 7], texts[rows + 14] });
+            Assert.Equal(new[] { "3.000", "0.750", "0.070", "0.018", "STEL,", "Threshold" }, texts.GetRange(rows + 18, 6));
         }
 
         [Fact]
         public void A_stel_record_is_marked_and_a_short_test_in_micrograms_has_no_twa()
         {
-            TestDataRecord record = DataTests.Record(TimeSpan.FromMinutes(10), 1, 2, 3);
+            TestDataRecord record = DataTests.Record(TimeSpan.FromMinutes(10), 0.0136, 0.019, 0.07);
             record.RecordType = TestDataRecordType.STEL;
             DataTests.AddResponse(record);
             string path = TempPdf();
@@ -83,6 +90,7 @@ namespace TrakPro.Tests
             Report report = new Report(path);
             report.AddTestHeader(record);
             report.AddTestStatistics(record, true);
+            report.AddTestRawData(record, true);
             report.WritePdf();
 
             bool drawsImage;
@@ -94,6 +102,8 @@ namespace TrakPro.Tests
             Assert.Contains("2000", texts);
             Assert.Contains("800", texts);
             Assert.Contains("Response cal", texts);
+            Assert.Contains("13.6", texts);
+            Assert.DoesNotContain(texts, t => Regex.IsMatch(t, @"\.\d{7}"));
             Assert.Equal(2, texts.FindAll(t => t == "N/A").Count);
         }
 
