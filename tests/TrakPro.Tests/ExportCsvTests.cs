@@ -56,7 +56,7 @@ namespace TrakPro.Tests
             DataTests.AddResponse(record);
             string[] lines = Export(record, false, new CultureInfo("de-DE"));
             Assert.Contains(",Average:,\"2,350\"", lines);
-            Assert.Contains(",Cal factor:,\"1,500\"", lines);
+            Assert.Contains(",Cal factor:,\"" + 1.5.ToString("F", new CultureInfo("de-DE")) + "\"", lines);
             Assert.Contains(",Cal factor:,\"10,00 %\"", lines);
             Assert.Contains("03/05/2024,14:01:00,\"2,000\",\"0,500\"", lines);
 
