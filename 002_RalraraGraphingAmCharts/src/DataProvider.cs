@@ -1,9 +1,9 @@
 /*
  * A single chart data point: a timestamp, any number of named y values and an optional annotation,
- * written to JSON as one flat object such as {"dt":1000,"temp":21.5}. The converter writes dt
- * unless the point is marked empty, adds each y entry as its own property, and adds annotation
- * only when it is set. Reading treats dt and annotation specially, skips empty, and parses every
- * other property as a double y value.
+ * written to JSON as one flat object such as {"dt":1000,"temp":21.5}. The converter writes dt,
+ * then empty when the point is marked empty, adds each y entry as its own property, and adds
+ * annotation only when it is set. Reading treats dt, annotation and empty specially, and parses
+ * every other property as a double y value.
  */
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -30,7 +30,7 @@ namespace Ralrara.Graphing.AmCharts
         public Dictionary<string, double> y { get; set; }
         public string annotation { get; set; }
         /// <summary>
-        /// Any non-null value makes the writer emit this string in place of dt.
+        /// Any non-null value makes the writer emit this string after dt.
         /// </summary>
         public string empty { get; set; }
 
@@ -58,16 +58,11 @@ namespace Ralrara.Graphing.AmCharts
             var objects = value as DataProvider;
             writer.WriteStartObject();
 
-            //Serialize the timestamp unless the point is marked empty, so we can reference the new DataProvider without having to call it by index
-            if (objects.empty == null)
+            //Serialize the timestamp, also of a point marked empty, so we can reference the new DataProvider without having to call it by index
+            writer.WritePropertyName("dt");
+            serializer.Serialize(writer, objects.x);
+            if (objects.empty != null)
             {
-                writer.WritePropertyName("dt");
-                serializer.Serialize(writer, objects.x);
-            }
-            else
-            {
-                // An empty point has no dt in its JSON, so reading it back leaves x at 0, and the
-                // empty text is not restored.
                 writer.WritePropertyName("empty");
                 serializer.Serialize(writer, objects.empty);
             }
@@ -111,6 +106,7 @@ namespace Ralrara.Graphing.AmCharts
                 }
                 else if (jp.Name == "empty")
                 {
+                    dataProvider.empty = (string)jp.Value;
                     continue;
                 }
                 // Every property not handled above becomes a y value and must parse as a number;

@@ -236,9 +236,9 @@ namespace Ralrara.Reporting.iTextSharpTest
                 infoTable.TotalWidth = 436f;
                 infoTable.LockedWidth = true;
                 infoTable.SetWidths(widths);
-                infoTable.AddCell(getEmptyCell(dataTable, Element.ALIGN_MIDDLE));
-                infoTable.AddCell(getEmptyCell(new Paragraph(), Element.ALIGN_MIDDLE));
-                infoTable.AddCell(getEmptyCell(metadataTable, Element.ALIGN_MIDDLE));
+                infoTable.AddCell(getEmptyCell(dataTable, Element.ALIGN_CENTER));
+                infoTable.AddCell(getEmptyCell(new Paragraph(), Element.ALIGN_CENTER));
+                infoTable.AddCell(getEmptyCell(metadataTable, Element.ALIGN_CENTER));
                 infoTable.SpacingAfter = 10;
                 doc.Add(infoTable);
             }

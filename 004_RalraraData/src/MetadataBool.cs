@@ -44,6 +44,7 @@ namespace Ralrara.Data
         public MetadataBool(string name, bool value, MetadataDictionary dictionary, bool forDisplay = true, UnitOfMeasure unitOfMeasure = UnitOfMeasure.NA)
             : base(name, (object)value, dictionary)
         {
+            Units = unitOfMeasure;
         }
 
         #endregion

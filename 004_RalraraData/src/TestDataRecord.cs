@@ -299,6 +299,9 @@ namespace Ralrara.Data
                     if (tdr.DataPoints[i].Timestamp != times[i])
                     {
                         System.Console.WriteLine("Times are invalid.");
+                        // Take back the values already added, so no partial channel is left.
+                        for (int j = 0; j < i; j++)
+                            tdr.DataPoints[j].ChannelValues.RemoveAt(tdr.DataPoints[j].ChannelValues.Count - 1);
                         return false;
                     }
 

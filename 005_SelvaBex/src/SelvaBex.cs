@@ -161,7 +161,15 @@ namespace SelvaBex
           try
           {
             this.serialPort.Open();
+
+            if (this.portRole == PortRole.Receiver)
+              serialPort.DataReceived += SerialPortDataReceived;
+
+            serialPort.PinChanged += SerialPortPinChanged;
+
             comOpenSuccessful = true;
+
+            OnPortOpened();
           }
           catch (System.IO.IOException)
           {

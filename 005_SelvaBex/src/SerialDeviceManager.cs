@@ -101,10 +101,11 @@ namespace SelvaBex
                 foreach (Type type in types)
                 {
                     // if the object is implemenatation of the conversion interface, it add into the plug-in list.
-                    if (type.GetInterface("ISerialPortDeviceDiscovery") != null)
+                    if (type.GetInterface("ISerialPortDeviceDiscovery") != null && !type.IsAbstract)
                     {
-                        // The interface is matched by name only. Activator.CreateInstance later
-                        // needs the type to have a public parameterless constructor.
+                        // The interface is matched by name only, and abstract classes and
+                        // interfaces are passed over. Activator.CreateInstance later needs the
+                        // type to have a public parameterless constructor.
                         serialDeviceModule.Add(type);
                     }
                 }

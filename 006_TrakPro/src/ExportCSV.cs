@@ -231,7 +231,7 @@ namespace TrakPro
                      !cs.TWA.HasValue) || 
                     (Channel_Sel.SecondaryCalFactor == channel_sel && 
                      record.SecondaryCalFactorActive && !cs.SecondaryTWA.HasValue) ||
-                     cs.TWA < 0)
+                     (channel_sel == Channel_Sel.MainCalFactor ? cs.TWA : cs.SecondaryTWA) < 0)
                 {
                     csvDoc.Append("N/A").Append(delimiter);
                     continue;

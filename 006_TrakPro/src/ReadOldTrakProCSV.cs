@@ -13,7 +13,7 @@ namespace TrakPro{
             List<TestDataRecord> lists = new List<TestDataRecord>();
             try
             {
-                StreamReader sr = File.OpenText(FileName);
+                using StreamReader sr = File.OpenText(FileName);
                 string my_string;
                 my_string = sr.ReadLine();
                 if (my_string == null)
@@ -108,7 +108,7 @@ namespace TrakPro{
                             {
                                 Console.WriteLine("Unit not found for {0} {1}", label_name[i], unit_name[i]);
                             }
-                            nv.Value = double.Parse(vals[i]);
+                            nv.Value = double.Parse(vals[i], CultureInfo.InvariantCulture);
                             value.ChannelValues.Add(nv);
                         }
                         TestDataRecord.DataPoints.Add(value);
@@ -119,6 +119,12 @@ namespace TrakPro{
             catch (IOException ex)
             {
                 Console.WriteLine("IO Exception");
+                MessageBox.Show("File is corrupted");
+                return null;
+            }
+            catch (Exception ex) when (ex is NullReferenceException || ex is FormatException || ex is IndexOutOfRangeException || ex is ArgumentOutOfRangeException)
+            {
+                // A truncated record or a value that is no number
                 MessageBox.Show("File is corrupted");
                 return null;
             }

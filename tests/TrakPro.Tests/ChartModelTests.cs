@@ -33,7 +33,7 @@ namespace TrakPro.Tests
 
             point.annotation = "Door open";
             point.empty = "";
-            Assert.Equal("{\"empty\":\"\",\"temp\":21.5,\"rh\":40.0,\"annotation\":\"Door open\"}", AsGraphUCSends(point));
+            Assert.Equal("{\"dt\":1000,\"empty\":\"\",\"temp\":21.5,\"rh\":40.0,\"annotation\":\"Door open\"}", AsGraphUCSends(point));
         }
 
         [Fact]
@@ -43,6 +43,7 @@ namespace TrakPro.Tests
             Assert.Equal(1500, point.x);
             Assert.Equal(new Dictionary<string, double> { { "temp", 21.5 } }, point.y);
             Assert.Equal("Peak", point.annotation);
+            Assert.Equal("x", point.empty);
             Assert.Equal(2000, JsonConvert.DeserializeObject<DataProvider>("{\"dt\":2000}").x);
             Assert.Throws<FormatException>(() => JsonConvert.DeserializeObject<DataProvider>("{\"dt\":1,\"temp\":\"warm\"}"));
         }
@@ -53,11 +54,15 @@ namespace TrakPro.Tests
             DataProviderSortedList list = new DataProviderSortedList();
             list.Add(3000, Point(3000, 3));
             list.Add(1000, Point(1000, 1));
+            list.Add(2000, new DataProvider { x = 2000, empty = "" });
+            list.Add(2500, new DataProvider { x = 2500, empty = "" });
             string json = AsGraphUCSends(list);
-            Assert.Equal("[{\"dt\":1000,\"temp\":1.0},{\"dt\":3000,\"temp\":3.0}]", json);
+            Assert.Equal("[{\"dt\":1000,\"temp\":1.0},{\"dt\":2000,\"empty\":\"\"},{\"dt\":2500,\"empty\":\"\"},{\"dt\":3000,\"temp\":3.0}]", json);
 
+            // Points marked empty keep their times, so they read back under their own keys.
             DataProviderSortedList read = JsonConvert.DeserializeObject<DataProviderSortedList>(json);
-            Assert.Equal(new long[] { 1000, 3000 }, read.Keys);
+            Assert.Equal(new long[] { 1000, 2000, 2500, 3000 }, read.Keys);
+            Assert.Equal("", read[2500].empty);
             Assert.Equal(3.0, read[3000].y["temp"]);
             Assert.Throws<ArgumentException>(() => JsonConvert.DeserializeObject<DataProviderSortedList>("[{\"dt\":5},{\"dt\":5}]"));
         }

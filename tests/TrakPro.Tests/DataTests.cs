@@ -94,6 +94,8 @@ namespace TrakPro.Tests
             Assert.False(record.AddChannel(new[] { 1.0, 2.0 }, new[] { Start, Start.AddMinutes(5) }, UnitOfMeasure.NA, TypeOfMeasure.NA, "Late", 1, 1, 2, Start, Start, 1, Start));
             Assert.False(new TestDataRecord().AddChannel(new[] { 1.0, 2.0 }, new[] { Start }, UnitOfMeasure.NA, TypeOfMeasure.NA, "Odd", 1, 1, 2, Start, Start, 1, Start));
             Assert.Equal(2, record.NumberOfChannels);
+            // A refused channel leaves no value behind, even where its first times matched.
+            Assert.Equal(2, record.DataPoints[0].ChannelValues.Count);
         }
 
         [Fact]

@@ -129,6 +129,19 @@ namespace TrakPro.Tests
         }
 
         [Fact]
+        public void Options_made_from_a_graph_alone_write_it_back_on_ok_and_apply()
+        {
+            AmGraph graph = StockGraph();
+            GraphOptionsViewModel options = new GraphOptionsViewModel(graph);
+            options.Theme = "Light";
+            options.OkGraphOptionsCommand.Execute(null);
+            Assert.Equal("light", graph.theme);
+            options.Title = "Yard";
+            options.ApplyGraphOptionsCommand.Execute(null);
+            Assert.Equal("Yard", graph.panels[0].titles[0].text);
+        }
+
+        [Fact]
         public void Cancel_closes_the_options_through_the_view()
         {
             TrakProViewModel main = new TrakProViewModel();

@@ -1046,15 +1046,15 @@ namespace TrakPro.ViewModels
         {
             // Pushes the edits into the graph, then calls TrakProViewModel.UpdateGraphOptions to
             // act on the changed graph. It does the same work as Apply and does not call
-            // CloseAction itself.
+            // CloseAction itself. A view model made from a graph alone has no TrakProViewModel.
             UpdateGraphOptions();
-            _tpvm.UpdateGraphOptions();
+            _tpvm?.UpdateGraphOptions();
         }
 
         public void ApplyOptions()
         {
             UpdateGraphOptions();
-            _tpvm.UpdateGraphOptions();
+            _tpvm?.UpdateGraphOptions();
         }
 
         public void CancelOptions()
