@@ -42,7 +42,7 @@ namespace Ralrara.Data
         /// <param name="unitOfMeasure">Unit of measure</param>
         /// <param name="dictionary">Metadata dictionary</param>
         public MetadataBool(string name, bool value, MetadataDictionary dictionary, bool forDisplay = true, UnitOfMeasure unitOfMeasure = UnitOfMeasure.NA)
-            : base(name, (object)value, dictionary)
+            : base(name, value, dictionary)
         {
             Units = unitOfMeasure;
         }
@@ -63,7 +63,7 @@ namespace Ralrara.Data
         /// Hides the base Value rather than overriding it, so code holding a MetadataObject
         /// reference sees the untyped object. Both views read the same stored value.
         /// </summary>
-        public bool Value
+        public new bool Value
         {
             // An unboxing cast, so it throws unless the stored value is a boxed bool.
             get { return (bool)base.Value; }

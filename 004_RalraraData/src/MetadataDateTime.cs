@@ -24,7 +24,7 @@ namespace Ralrara.Data
 
         public override string ToString()
         {
-            DateTime dateTimeValue = (DateTime)Value;
+            DateTime dateTimeValue = Value;
 
             if (ShortFormat)
             {

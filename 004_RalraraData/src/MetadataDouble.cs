@@ -1,5 +1,3 @@
-using System;
-
 namespace Ralrara.Data
 {
     public class MetadataDouble : MetadataObject
@@ -33,7 +31,7 @@ namespace Ralrara.Data
 
         public override string ToString()
         {
-            return Convert.ToDouble(Value).ToString("N" + DecimalPlaces);
+            return Value.ToString("N" + DecimalPlaces);
         }
 
         public new double Value

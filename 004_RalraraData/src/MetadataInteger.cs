@@ -40,7 +40,7 @@ namespace Ralrara.Data
         /// <param name="unitOfMeasure">Unit of measure</param>
         /// <param name="dictionary">Metadata dictionary</param>
         public MetadataInteger(string name, int value, MetadataDictionary dictionary, UnitOfMeasure unitOfMeasure = UnitOfMeasure.NA)
-            : base(name, (object)value, dictionary)
+            : base(name, value, dictionary)
         {
             // Runs after the base constructor and is NA when the caller gives no unit.
             Units = unitOfMeasure;
@@ -62,7 +62,7 @@ namespace Ralrara.Data
         /// Hides the base Value rather than overriding it, so a MetadataObject reference still
         /// returns the boxed object.
         /// </summary>
-        public int Value
+        public new int Value
         {
             // Throws unless the stored value is a boxed int; a boxed long fails even when it is
             // small.

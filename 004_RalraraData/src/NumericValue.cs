@@ -67,59 +67,59 @@ namespace Ralrara.Data
         /// </summary>
         public static class NumericValueExtensions
         {
-            public static bool GetStelAlarm(this NumericValue tdr)
+            public static bool GetStelAlarm(this NumericValue nv)
             {
                 MetadataObject metadataObject;
-                return tdr.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.StelAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
+                return nv.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.StelAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
             }
 
-            public static void SetStelAlarm(this NumericValue tdr, bool flag)
+            public static void SetStelAlarm(this NumericValue nv, bool flag)
             {
-                tdr.SetApplicationMetadata(ApplicationMetadataKeys.StelAlarmFlag, flag);
+                nv.SetApplicationMetadata(ApplicationMetadataKeys.StelAlarmFlag, flag);
             }
 
-            public static bool GetThresholdAlarm(this NumericValue tdr)
-            {
-                MetadataObject metadataObject;
-                return tdr.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.ThresholdAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
-            }
-
-            public static void SetThresholdAlarm(this NumericValue tdr, bool flag)
-            {
-                tdr.SetApplicationMetadata(ApplicationMetadataKeys.ThresholdAlarmFlag, flag);
-            }
-
-            public static bool GetSecondaryStelAlarm(this NumericValue tdr)
+            public static bool GetThresholdAlarm(this NumericValue nv)
             {
                 MetadataObject metadataObject;
-                return tdr.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.SecondaryStelAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
+                return nv.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.ThresholdAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
             }
 
-            public static void SetSecondaryStelAlarm(this NumericValue tdr, bool flag)
+            public static void SetThresholdAlarm(this NumericValue nv, bool flag)
             {
-                tdr.SetApplicationMetadata(ApplicationMetadataKeys.SecondaryStelAlarmFlag, flag);
+                nv.SetApplicationMetadata(ApplicationMetadataKeys.ThresholdAlarmFlag, flag);
             }
 
-            public static bool GetSecondaryThresholdAlarm(this NumericValue tdr)
-            {
-                MetadataObject metadataObject;
-                return tdr.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.SecondaryThresholdAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
-            }
-
-            public static void SetSecondaryThresholdAlarm(this NumericValue tdr, bool flag)
-            {
-                tdr.SetApplicationMetadata(ApplicationMetadataKeys.SecondaryThresholdAlarmFlag, flag);
-            }
-
-            public static bool GetDeviceFailureAlarm(this NumericValue tdr)
+            public static bool GetSecondaryStelAlarm(this NumericValue nv)
             {
                 MetadataObject metadataObject;
-                return tdr.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.DeviceFailureAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
+                return nv.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.SecondaryStelAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
             }
 
-            public static void SetDeviceFailureAlarm(this NumericValue tdr, bool flag)
+            public static void SetSecondaryStelAlarm(this NumericValue nv, bool flag)
             {
-                tdr.SetApplicationMetadata(ApplicationMetadataKeys.DeviceFailureAlarmFlag, flag);
+                nv.SetApplicationMetadata(ApplicationMetadataKeys.SecondaryStelAlarmFlag, flag);
+            }
+
+            public static bool GetSecondaryThresholdAlarm(this NumericValue nv)
+            {
+                MetadataObject metadataObject;
+                return nv.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.SecondaryThresholdAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
+            }
+
+            public static void SetSecondaryThresholdAlarm(this NumericValue nv, bool flag)
+            {
+                nv.SetApplicationMetadata(ApplicationMetadataKeys.SecondaryThresholdAlarmFlag, flag);
+            }
+
+            public static bool GetDeviceFailureAlarm(this NumericValue nv)
+            {
+                MetadataObject metadataObject;
+                return nv.ApplicationMetadata.TryGetValue(ApplicationMetadataKeys.DeviceFailureAlarmFlag, out metadataObject) ? (bool)metadataObject.Value : false;
+            }
+
+            public static void SetDeviceFailureAlarm(this NumericValue nv, bool flag)
+            {
+                nv.SetApplicationMetadata(ApplicationMetadataKeys.DeviceFailureAlarmFlag, flag);
             }
         }
     
