@@ -55,20 +55,20 @@ namespace Ralrara.Graphing.AmCharts
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            var objects = value as DataProvider;
+            var dataProvider = value as DataProvider;
             writer.WriteStartObject();
 
             //Serialize the timestamp, also of a point marked empty, so we can reference the new DataProvider without having to call it by index
             writer.WritePropertyName("dt");
-            serializer.Serialize(writer, objects.x);
-            if (objects.empty != null)
+            serializer.Serialize(writer, dataProvider.x);
+            if (dataProvider.empty != null)
             {
                 writer.WritePropertyName("empty");
-                serializer.Serialize(writer, objects.empty);
+                serializer.Serialize(writer, dataProvider.empty);
             }
 
             //Serialize the y properties and their values
-            foreach (var kvp in objects.y)
+            foreach (var kvp in dataProvider.y)
             {
                 // Keys should not be dt, annotation or empty, because ReadJson would read them as
                 // those fields rather than as y values.
@@ -76,10 +76,10 @@ namespace Ralrara.Graphing.AmCharts
                 serializer.Serialize(writer, kvp.Value);
             }
 
-            if (objects.annotation != null)
+            if (dataProvider.annotation != null)
             {
                 writer.WritePropertyName("annotation"); //Write name of property
-                serializer.Serialize(writer, objects.annotation);
+                serializer.Serialize(writer, dataProvider.annotation);
             }
 
             writer.WriteEndObject();

@@ -36,7 +36,7 @@ namespace Ralrara.Graphing.AmCharts
 
         }
 
-        private void wbMain_Navigated(object sender, System.Windows.Navigation.NavigationEventArgs e)
+        private void graph_Navigated(object sender, System.Windows.Navigation.NavigationEventArgs e)
         {
             SetSilent(graph, true); // make it silent
         }
@@ -217,13 +217,13 @@ namespace Ralrara.Graphing.AmCharts
                 // Example: timestamp "1000", label "High" and graph "g1" add {date:1000,
                 // type:"text", graph:"g1", text:"High"} with a null description. Nothing prevents
                 // a second event at the same date.
-                StockEvent e = new StockEvent();
+                StockEvent e = new StockEvent
                 {
-                    e.date = date;
-                    e.type = "text";
-                    e.graph = graph;
-                    e.text = label;
-                    e.description = null;
+                    date = date,
+                    type = "text",
+                    graph = graph,
+                    text = label,
+                    description = null
                 };
                 this.AmGraph.dataSets[0].stockEvents.Add(e);
             }
