@@ -18,7 +18,7 @@ namespace Ralrara.Reporting.iTextSharpTest
         {
             fs = new FileStream(Path.GetTempPath() + "report.pdf", FileMode.Create, FileAccess.Write, FileShare.None);
             doc = new Document(PageSize.A4, 25, 25, 30, 30);
-            var writer = PdfWriter.GetInstance(doc, fs);
+            PdfWriter.GetInstance(doc, fs);
             doc.Open();
         }
 
@@ -26,7 +26,7 @@ namespace Ralrara.Reporting.iTextSharpTest
         {
             fs = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
             doc = new Document(PageSize.A4, 25, 25, 30, 30);
-            var writer = PdfWriter.GetInstance(doc, fs);
+            PdfWriter.GetInstance(doc, fs);
             doc.Open();
         }
 
@@ -162,7 +162,6 @@ namespace Ralrara.Reporting.iTextSharpTest
                 firmwareParagraph.Add(firmware2);                
 
                 Phrase calibration = new Phrase("Last Factory Calibration: ", FontFactory.GetFont("Times-Bold"));
-                DateTime lastCal = tdr.LastFactoryCalibration;
                 Phrase calibration2 = new Phrase(tdr.LastFactoryCalibration.ToShortDateString());
                 Paragraph calibrationParagraph = new Paragraph();
                 calibrationParagraph.Add(calibration);
@@ -528,10 +527,10 @@ namespace Ralrara.Reporting.iTextSharpTest
             return cell;
         }
 
-        private PdfPCell getHeaderCell(string text, int colSpacing)
+        private PdfPCell getHeaderCell(string text, int colSpan)
         {
             iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(), 12, iTextSharp.text.Font.NORMAL, BaseColor.White);
-            PdfPCell cell = new PdfPCell(new Phrase(text, font)) { Colspan = colSpacing };
+            PdfPCell cell = new PdfPCell(new Phrase(text, font)) { Colspan = colSpan };
             cell.BorderColor = BaseColor.Gray;
             cell.BackgroundColor = BaseColor.Blue;
             cell.HorizontalAlignment = Element.ALIGN_CENTER;
