@@ -130,7 +130,7 @@ namespace SelvaBex
         try
         {
           serialPort = new SerialPort(selectedComPort, baudRate,
-                                       parity, 8, stopBits);
+                                       parity, databits, stopBits);
           serialPort.ReadTimeout = readTimeout;
           serialPort.WriteTimeout = writeTimeout;
           serialPort.Handshake = this.handshake;
@@ -339,7 +339,7 @@ namespace SelvaBex
           if (testDataProgress != null)
           {
             // compute percent done
-            int percentDone = (int)Math.Floor(((float)lineCounter / (float)responseLines) * 100);
+            int percentDone = (int)Math.Floor(((float)lineCounter / responseLines) * 100);
 
 
             // report progress to the caller

@@ -129,8 +129,7 @@ namespace SelvaBex
             {
                 // Tasks start at once and run in parallel. With no ports, WhenAll completes at
                 // once and the dictionary stays empty.
-                Task task = PortScanAsync(p);
-                scanTasks.Add(task);
+                scanTasks.Add(PortScanAsync(p));
             }
 
             // スキャンしているタスク全てが完了次第戻ってくる
@@ -146,7 +145,7 @@ namespace SelvaBex
 
             foreach (KeyValuePair<string, object> pair in deviceDictionary)
             {
-                list.Add((string)pair.Key);
+                list.Add(pair.Key);
             }
 
             return list;
@@ -178,7 +177,7 @@ namespace SelvaBex
                     foreach (Type plug in serialDeviceModule)
                     {
                         // The object of the plugin type gets by instantiation.
-                        ISerialPortDeviceDiscovery deviceInstance = (ISerialPortDeviceDiscovery)instantiateDeviceObjectByType(plug);
+                        ISerialPortDeviceDiscovery deviceInstance = instantiateDeviceObjectByType(plug);
 
                         // Check communications by function of every plug-in。
                         if (deviceInstance.DeviceIsRecognized(portName) == true)
@@ -231,8 +230,7 @@ namespace SelvaBex
         {
             // For example, name "Meter", serial "123" and port "COM3" give "Meter, 123, COM3". The
             // port part keeps keys from different ports distinct.
-            string key = string.Format("{0}, {1}, {2}", deviceInstance.DisplayName, deviceInstance.DisplaySerialNumber, port);
-            return key;
+            return string.Format("{0}, {1}, {2}", deviceInstance.DisplayName, deviceInstance.DisplaySerialNumber, port);
         }
 
 
