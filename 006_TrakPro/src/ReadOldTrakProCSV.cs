@@ -10,48 +10,47 @@ namespace TrakPro{
     {
         public static List<TestDataRecord> ReadOldCSV(string FileName)
         {
-            List<TestDataRecord> lists = new List<TestDataRecord>();
+            List<TestDataRecord> records = new List<TestDataRecord>();
             try
             {
                 using StreamReader sr = File.OpenText(FileName);
-                string my_string;
-                my_string = sr.ReadLine();
-                if (my_string == null)
+                string line = sr.ReadLine();
+                if (line == null)
                 {
                     MessageBox.Show("File is corrupted");
                     return null;
                 }
                 sr.ReadLine();
-                while ((my_string = sr.ReadLine()) != null)
+                while ((line = sr.ReadLine()) != null)
                 {
-                    TestDataRecord TestDataRecord = new TestDataRecord();
-                    TestDataRecord.InstrumentName = ((string)(my_string.Split(new char[] { ',' }).GetValue(1)));
-                    TestDataRecord.ModelNumber = ((string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1));
-                    TestDataRecord.SerialNumber = ((string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1));
-                    my_string = sr.ReadLine();
-                    if (my_string.StartsWith("Probe Model Number"))
+                    TestDataRecord record = new TestDataRecord();
+                    record.InstrumentName = line.Split(new char[] { ',' })[1];
+                    record.ModelNumber = sr.ReadLine().Split(new char[] { ',' })[1];
+                    record.SerialNumber = sr.ReadLine().Split(new char[] { ',' })[1];
+                    line = sr.ReadLine();
+                    if (line.StartsWith("Probe Model Number"))
                     {
                         sr.ReadLine();
-                        TestDataRecord.Name = ((string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1));
+                        record.Name = sr.ReadLine().Split(new char[] { ',' })[1];
                     }
                     else
                     {
-                        TestDataRecord.Name = ((string)my_string.Split(new char[] { ',' }).GetValue(1));
+                        record.Name = line.Split(new char[] { ',' })[1];
                     }
                     sr.ReadLine();
 
-                    DateTime parse_date;
-                    if(!DateTime.TryParseExact(((string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1)) 
-						+ "," + sr.ReadLine().Split(new char[] { ',' }).GetValue(1), 
+                    DateTime startTime;
+                    if(!DateTime.TryParseExact(sr.ReadLine().Split(new char[] { ',' })[1] 
+						+ "," + sr.ReadLine().Split(new char[] { ',' })[1], 
 						"MM/dd/yyyy,HH:mm:ss", CultureInfo.InvariantCulture, 
-						DateTimeStyles.None, out parse_date))
+						DateTimeStyles.None, out startTime))
                     {
                         MessageBox.Show("File is corrupted");
                         return null;
                     }
-                    TestDataRecord.TestStartTime = parse_date;
+                    record.TestStartTime = startTime;
 					
-                    string s = (string)sr.ReadLine().Split(new char[] { ',' }).GetValue(1);
+                    string s = sr.ReadLine().Split(new char[] { ',' })[1];
                     TimeSpan duration;
                     try
                     {
@@ -62,18 +61,18 @@ namespace TrakPro{
                         MessageBox.Show("File is corrupted");
                         return null;
                     }
-                    TestDataRecord.TestEndTime = TestDataRecord.TestStartTime.Add(duration);
+                    record.TestEndTime = record.TestStartTime.Add(duration);
 
                     List<string> label_name = new List<string>();
                     List<string> unit_name = new List<string>();
 
-                    while ((my_string = sr.ReadLine()) != null)
+                    while ((line = sr.ReadLine()) != null)
                     {
-                        if (my_string.StartsWith("Date,Time"))
+                        if (line.StartsWith("Date,Time"))
                         {
-                            label_name.AddRange(my_string.Split(new char[] { ',' }));
-                            my_string = sr.ReadLine();
-                            unit_name.AddRange(my_string.Split(new char[] { ',' }));
+                            label_name.AddRange(line.Split(new char[] { ',' }));
+                            line = sr.ReadLine();
+                            unit_name.AddRange(line.Split(new char[] { ',' }));
                             break;
                         }
                     }
@@ -86,18 +85,18 @@ namespace TrakPro{
                     {
                         break;
                     }
-                    while (!string.IsNullOrEmpty(my_string = sr.ReadLine()))
+                    while (!string.IsNullOrEmpty(line = sr.ReadLine()))
                     {
                         TimeStampedNumericValue value = new TimeStampedNumericValue();
-                        string[] vals = my_string.Split(new char[] { ',' });
-                        DateTime parse_date2;
+                        string[] vals = line.Split(new char[] { ',' });
+                        DateTime timestamp;
                         if (!DateTime.TryParseExact(vals[0] + "," + vals[1], "MM/dd/yyyy,HH:mm:ss", CultureInfo.InvariantCulture,
-                            DateTimeStyles.None, out parse_date2))
+                            DateTimeStyles.None, out timestamp))
                         {
                             MessageBox.Show("File is corrupted");
                             return null;
                         }
-                        value.Timestamp = parse_date2;
+                        value.Timestamp = timestamp;
                         for (int i = 2; i < vals.Length; i++)
                         {
                             NumericValue nv = new NumericValue();
@@ -111,9 +110,9 @@ namespace TrakPro{
                             nv.Value = double.Parse(vals[i], CultureInfo.InvariantCulture);
                             value.ChannelValues.Add(nv);
                         }
-                        TestDataRecord.DataPoints.Add(value);
+                        record.DataPoints.Add(value);
                     }
-                    lists.Add(TestDataRecord);
+                    records.Add(record);
                 }
             }
             catch (IOException ex)
@@ -128,7 +127,7 @@ namespace TrakPro{
                 MessageBox.Show("File is corrupted");
                 return null;
             }
-            return lists;
+            return records;
         }
 		
 		private static UnitOfMeasure getUnitType(string type, string unit)

@@ -14,41 +14,41 @@ namespace TrakPro.Converters
         {
             try
             {
-                string parsedInstructions = "";
+                string alarmsText = "";
                 NumericValue nv = value as NumericValue;
 
-                if ((value as NumericValue).GetStelAlarm())
+                if (nv.GetStelAlarm())
                 {
-                    parsedInstructions += "STEL Alarm\n";
+                    alarmsText += "STEL Alarm\n";
                 }
 
                 if (nv.GetThresholdAlarm())
                 {
-                    parsedInstructions += "Threshold Alarm\n";
+                    alarmsText += "Threshold Alarm\n";
                 }
 
                 if (nv.GetDeviceFailureAlarm())
                 {
-                    parsedInstructions += "Device Fault\n";
+                    alarmsText += "Device Fault\n";
                 }
 
                 if (nv.GetSecondaryThresholdAlarm())
                 {
-                    parsedInstructions += "Response Threshold Alarm\n";
+                    alarmsText += "Response Threshold Alarm\n";
                 }
 
                 if (nv.GetSecondaryStelAlarm())
                 {
-                    parsedInstructions += "Response STEL Alarm\n";
+                    alarmsText += "Response STEL Alarm\n";
                 }
 
                 //Strip trailing newline
-                if (!String.IsNullOrEmpty(parsedInstructions))
+                if (!String.IsNullOrEmpty(alarmsText))
                 {
-                    parsedInstructions = parsedInstructions.Substring(0, parsedInstructions.Length - 1);
+                    alarmsText = alarmsText.Substring(0, alarmsText.Length - 1);
                 }
 
-                return parsedInstructions;
+                return alarmsText;
             }
             catch
             {

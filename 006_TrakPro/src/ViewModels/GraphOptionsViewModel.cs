@@ -735,8 +735,8 @@ namespace TrakPro.ViewModels
             // matching axis is updated, and later entries with that name overwrite its settings.
             foreach (var axis in AxisTypes)
             {
-                var temp = Graph.panels[0].valueAxes.FirstOrDefault(a => a.title == axis.AxisName);
-                if (temp == null)
+                var valueAxis = Graph.panels[0].valueAxes.FirstOrDefault(a => a.title == axis.AxisName);
+                if (valueAxis == null)
                 {
                     // An entry whose axis no longer exists is logged and skipped, so the rest of
                     // the apply still runs.
@@ -744,33 +744,33 @@ namespace TrakPro.ViewModels
                     continue;
                 }
                 // - Axis type (logarithmic vs linear)
-                temp.logarithmic = axis.IsLogarithmic;
+                valueAxis.logarithmic = axis.IsLogarithmic;
                 if (axis.IsManualScaling) //- Minimum and maximum values
                 {
-                    temp.maximum = axis.HighScaleValue;
-                    temp.minimum = axis.LowScaleValue;
+                    valueAxis.maximum = axis.HighScaleValue;
+                    valueAxis.minimum = axis.LowScaleValue;
                     // A logarithmic axis with manual limits is pinned to exactly those limits. A
                     // minimum of 0, which has no logarithm, is raised to 0.001, so limits 0 to
                     // 1000 become 0.001 to 1000.
-                    if (temp.logarithmic)
+                    if (valueAxis.logarithmic)
                     {
-                        temp.strictMinMax = true;
-                        if (temp.minimum == 0)
+                        valueAxis.strictMinMax = true;
+                        if (valueAxis.minimum == 0)
                         {
-                            temp.minimum = .001;
+                            valueAxis.minimum = .001;
                         }
                     }
                 }
                 else //- default if scaling is set to automatic is to remove minimum and maximum
                 {
                     // Clearing both limits makes the next read report automatic scaling.
-                    temp.maximum = null;
-                    temp.minimum = null;
+                    valueAxis.maximum = null;
+                    valueAxis.minimum = null;
                 }
                 // Zero values on any logarithmic axis, manual or automatic, are plotted as 0.001.
-                if (temp.logarithmic)
+                if (valueAxis.logarithmic)
                 {
-                    temp.treatZeroAs = .001;
+                    valueAxis.treatZeroAs = .001;
                 }
             }
 
@@ -778,8 +778,8 @@ namespace TrakPro.ViewModels
             // skipped, and duplicate titles update only the first match.
             foreach (var plot in PlotTypes)
             {
-                var temp = Graph.panels[0].stockGraphs.FirstOrDefault(g => g.title == plot.ChannelName);
-                if (temp == null)
+                var series = Graph.panels[0].stockGraphs.FirstOrDefault(g => g.title == plot.ChannelName);
+                if (series == null)
                 {
                     Console.WriteLine("Could not find graph with title " + plot.ChannelName);
                     continue;
@@ -789,21 +789,21 @@ namespace TrakPro.ViewModels
                 {
                     // A fresh default object replaces any previous best-fit settings on every
                     // apply.
-                    temp.bestFitLine = new BestFitLine();
+                    series.bestFitLine = new BestFitLine();
                 }
                 else
                 {
-                    temp.bestFitLine = null;
+                    series.bestFitLine = null;
                 }
                 // - Show/hide TWA
                 if (plot.TWA)
                 {
                     // TWA is attached whenever its flag is set; TwaEnabled is not checked here.
-                    temp.twa = new TimeWeightedAverage();
+                    series.twa = new TimeWeightedAverage();
                 }
                 else
                 {
-                    temp.twa = null;
+                    series.twa = null;
                 }
                 // - how graph looks (type and all associated alphas)
                 if (plot.TypeIsArea)
@@ -811,52 +811,52 @@ namespace TrakPro.ViewModels
                     // The encoding mirrors the read table. Area and Bar share fill 0.25, no
                     // bullets and a full line, and differ only in type. The first set flag wins,
                     // and with no flag set the series keeps its type and alphas.
-                    temp.type = "line";
-                    temp.fillAlphas = .25;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "line";
+                    series.fillAlphas = .25;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsBar)
                 {
-                    temp.type = "column";
-                    temp.fillAlphas = .25;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "column";
+                    series.fillAlphas = .25;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsLine)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "line";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsPoints)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 1;
-                    temp.lineAlpha = 0;
+                    series.type = "line";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 1;
+                    series.lineAlpha = 0;
                 }
                 else if (plot.TypeIsPointsLine)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 1;
-                    temp.lineAlpha = 1;
+                    series.type = "line";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 1;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsPointsSpline)
                 {
-                    temp.type = "smoothedLine";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 1;
-                    temp.lineAlpha = 1;
+                    series.type = "smoothedLine";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 1;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsSpline)
                 {
-                    temp.type = "smoothedLine";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "smoothedLine";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
             }
 
@@ -925,42 +925,42 @@ namespace TrakPro.ViewModels
 
             foreach (var axis in AxisTypes)
             {
-                var temp = Graph.valueAxes.FirstOrDefault(a => a.title == axis.AxisName);
-                if (temp == null)
+                var valueAxis = Graph.valueAxes.FirstOrDefault(a => a.title == axis.AxisName);
+                if (valueAxis == null)
                 {
                     Console.WriteLine("Could not find valueAxis with title " + axis.AxisName);
                     continue;
                 }
                 // - Axis type (logarithmic vs linear)
-                temp.logarithmic = axis.IsLogarithmic;
+                valueAxis.logarithmic = axis.IsLogarithmic;
                 if (axis.IsManualScaling) //- Minimum and maximum values
                 {
-                    temp.maximum = axis.HighScaleValue;
-                    temp.minimum = axis.LowScaleValue;
-                    if (temp.logarithmic)
+                    valueAxis.maximum = axis.HighScaleValue;
+                    valueAxis.minimum = axis.LowScaleValue;
+                    if (valueAxis.logarithmic)
                     {
-                        temp.strictMinMax = true;
-                        if (temp.minimum == 0)
+                        valueAxis.strictMinMax = true;
+                        if (valueAxis.minimum == 0)
                         {
-                            temp.minimum = .001;
+                            valueAxis.minimum = .001;
                         }
                     }
                 }
                 else //- default if scaling is set to automatic is to remove minimum and maximum
                 {
-                    temp.maximum = null;
-                    temp.minimum = null;
+                    valueAxis.maximum = null;
+                    valueAxis.minimum = null;
                 }
-                if (temp.logarithmic)
+                if (valueAxis.logarithmic)
                 {
-                    temp.treatZeroAs = .001;
+                    valueAxis.treatZeroAs = .001;
                 }
             }
 
             foreach (var plot in PlotTypes)
             {
-                var temp = Graph.graphs.FirstOrDefault(g => g.title == plot.ChannelName);
-                if (temp == null)
+                var series = Graph.graphs.FirstOrDefault(g => g.title == plot.ChannelName);
+                if (series == null)
                 {
                     Console.WriteLine("Could not find graph with title " + plot.ChannelName);
                     continue;
@@ -968,70 +968,70 @@ namespace TrakPro.ViewModels
                 // - Show/hide best fit
                 if (plot.BestFitLine)
                 {
-                    temp.bestFitLine = new BestFitLine();
+                    series.bestFitLine = new BestFitLine();
                 }
                 else
                 {
-                    temp.bestFitLine = null;
+                    series.bestFitLine = null;
                 }
                 // - Show/hide TWA
                 if (plot.TWA)
                 {
-                    temp.twa = new TimeWeightedAverage();
+                    series.twa = new TimeWeightedAverage();
                 }
                 else
                 {
-                    temp.twa = null;
+                    series.twa = null;
                 }
                 // - how graph looks (type and all associated alphas)
                 if (plot.TypeIsArea)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = .25;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "line";
+                    series.fillAlphas = .25;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsBar)
                 {
-                    temp.type = "column";
-                    temp.fillAlphas = .25;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "column";
+                    series.fillAlphas = .25;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsLine)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "line";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsPoints)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 1;
-                    temp.lineAlpha = 0;
+                    series.type = "line";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 1;
+                    series.lineAlpha = 0;
                 }
                 else if (plot.TypeIsPointsLine)
                 {
-                    temp.type = "line";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 1;
-                    temp.lineAlpha = 1;
+                    series.type = "line";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 1;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsPointsSpline)
                 {
-                    temp.type = "smoothedLine";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 1;
-                    temp.lineAlpha = 1;
+                    series.type = "smoothedLine";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 1;
+                    series.lineAlpha = 1;
                 }
                 else if (plot.TypeIsSpline)
                 {
-                    temp.type = "smoothedLine";
-                    temp.fillAlphas = 0;
-                    temp.bulletAlpha = 0;
-                    temp.lineAlpha = 1;
+                    series.type = "smoothedLine";
+                    series.fillAlphas = 0;
+                    series.bulletAlpha = 0;
+                    series.lineAlpha = 1;
                 }
             }
 

@@ -18,7 +18,7 @@ namespace TrakPro.ViewModels
         public void CreateNewReportWindow(string report)
         {
             ReportWindow window = new ReportWindow();
-            window.reportLocation = report;
+            window.ReportLocation = report;
             window.ShowDialog();
         }
 

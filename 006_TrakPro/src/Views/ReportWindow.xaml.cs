@@ -15,7 +15,7 @@ namespace TrakPro.Views
         /// <summary>
         /// The path of the PDF that the report control shows.
         /// </summary>
-        public string reportLocation
+        public string ReportLocation
         {
             get { return Report.ReportLocation; }
             set { Report.ReportLocation = value; }
