@@ -70,7 +70,7 @@ namespace Ralrara.Graphing.AmCharts
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }

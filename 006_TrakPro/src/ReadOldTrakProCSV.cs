@@ -56,7 +56,7 @@ namespace TrakPro{
                     {
                         duration = TimeSpan.ParseExact(s, "g", CultureInfo.InvariantCulture);
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("File is corrupted");
                         return null;
@@ -115,7 +115,7 @@ namespace TrakPro{
                     records.Add(record);
                 }
             }
-            catch (IOException ex)
+            catch (IOException)
             {
                 Console.WriteLine("IO Exception");
                 MessageBox.Show("File is corrupted");
